@@ -121,9 +121,10 @@ public class BusSelectionScriptNew : MonoBehaviour
     public void LeftButtonClicked()
     {
         GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
+        HideAllBuses();
         if (currentBus == 1)
         {
-
+            Bus8.SetActive(true);
         }
         else if (currentBus == 2)
         {
@@ -159,6 +160,7 @@ public class BusSelectionScriptNew : MonoBehaviour
     public void RightButtonClicked()
     {
         GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
+        HideAllBuses();
         if (currentBus == 1)
         {
             Bus6.SetActive(true);
@@ -170,6 +172,10 @@ public class BusSelectionScriptNew : MonoBehaviour
         else if (currentBus == 3)
         {
             Bus8.SetActive(true);
+        }
+        else if (currentBus == 4)
+        {
+            Bus5.SetActive(true);
         }
         // Stepping right from slot 4 wraps around to slot 1.
         if (currentBus == 4)
@@ -349,6 +355,7 @@ public class BusSelectionScriptNew : MonoBehaviour
 
     public void VideoButtonClicked()
     {
+        GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
         if (Advertisement.IsReady("rewardedVideo"))
         {
             var options = new ShowOptions { resultCallback = HandleShowResult };
